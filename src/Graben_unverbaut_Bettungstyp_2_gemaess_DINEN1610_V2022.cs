@@ -21,7 +21,7 @@ namespace Subassembly
 
 		public void Draw()
 		{
-			// Throws if loading failed, since both the method and the instance are then null.
+			// Throws if the proxy type has no Draw method, since the method is then null.
 			_DrawMethod.Invoke(_subassemblyProxy, null);
 		}
 
@@ -70,9 +70,7 @@ namespace Subassembly
             }
             else
             {
-                // With neither library nor template, nothing is loaded and the method fields stay
-                // null, so every later call throws.
-                return;
+                // With the library but no template, the existing library is kept and loaded.
             }
 
             if (bCreated)
@@ -103,8 +101,8 @@ namespace Subassembly
 
 		private static void InitializeMethods(string dllFile)
 		{
-			// Load, lookup and construction failures are swallowed, leaving fields null; the calls
-			// then fail at use rather than here.
+			// Load, lookup and construction failures are passed on with their cause, so they
+			// escape the static constructor as a compile error does.
 			try
 			{
 				//Load the proxy dll and get the subassembly type from it
@@ -125,6 +123,7 @@ namespace Subassembly
 			}
 			catch (System.Exception)
 			{
+				throw;
 			}
 		}
 
@@ -149,8 +148,12 @@ namespace Subassembly
 				if (cr.Errors.HasErrors)
 				{
 					// A compile error escapes the static constructor, which surfaces as a
-					// TypeInitializationException on every later use of this class.
-					throw new ApplicationException("Failed to compile assembly from source!" + cr.Errors.ToString());
+					// TypeInitializationException on every later use of this class; the message
+					// lists each compiler error on a line of its own.
+					StringBuilder errors = new StringBuilder();
+					foreach (System.CodeDom.Compiler.CompilerError error in cr.Errors)
+						errors.AppendLine().Append(error.ToString());
+					throw new ApplicationException("Failed to compile assembly from source!" + errors.ToString());
 				}
 			}
 		}

@@ -64,7 +64,13 @@ namespace Tests
 			DateTime built = File.GetLastWriteTime(Proxy);
 			Assert.Equal(0, Start().Item1);
 			Assert.Equal(built, File.GetLastWriteTime(Proxy));
-			Rewrite(File.ReadAllText(Template).Replace("\"Draw ", "\"Redraw "));
+			// without the template the built library is still loaded
+			String template = File.ReadAllText(Template);
+			File.Delete(Template);
+			var kept = Start();
+			Assert.Equal(0, kept.Item1);
+			Assert.Contains("Draw" + Filled, kept.Item2);
+			Rewrite(template.Replace("\"Draw ", "\"Redraw "));
 			var run = Start();
 			Assert.Equal(0, run.Item1);
 			Assert.Contains("Redraw" + Filled, run.Item2);
