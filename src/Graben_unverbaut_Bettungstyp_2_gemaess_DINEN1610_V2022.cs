@@ -139,10 +139,10 @@ namespace Subassembly
 			var refParams = new System.CodeDom.Compiler.CompilerParameters(assembliesReferenced, outputDLLPath, true);
 			refParams.GenerateExecutable = false;
 
-			using (var csharpCodePrivoder = new Microsoft.CSharp.CSharpCodeProvider())
+			using (var csharpCodeProvider = new Microsoft.CSharp.CSharpCodeProvider())
 			{
 				// Compile the source
-				var cr = csharpCodePrivoder.CompileAssemblyFromSource(refParams, sourceCodes);
+				var cr = csharpCodeProvider.CompileAssemblyFromSource(refParams, sourceCodes);
 
 				// Check for failures
 				if (cr.Errors.HasErrors)
