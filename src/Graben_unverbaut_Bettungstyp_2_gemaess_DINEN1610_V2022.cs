@@ -79,9 +79,9 @@ namespace Subassembly
                 // proxyDllFile needs to be created from proxyDllTemplateFile
                 //
                 string proxyDllTemplateFileContents = File.ReadAllText(proxyDllTemplateFile);
-                string strLanguage = proxyDllTemplateFileContents.Replace("%SubassemblyClassName_Proxy%", "Graben_unverbaut_Bettungstyp_2_gemaess_DINEN1610_V2022");
-                strLanguage = strLanguage.Replace("%XamlFileName_Proxy%", "7ceb300398974297999e761b0d2091e4");
-                strLanguage = strLanguage.Replace("%Version_Proxy%", "13.2.1758.0");
+                string proxySourceCode = proxyDllTemplateFileContents.Replace("%SubassemblyClassName_Proxy%", "Graben_unverbaut_Bettungstyp_2_gemaess_DINEN1610_V2022");
+                proxySourceCode = proxySourceCode.Replace("%XamlFileName_Proxy%", "7ceb300398974297999e761b0d2091e4");
+                proxySourceCode = proxySourceCode.Replace("%Version_Proxy%", "13.2.1758.0");
                 
                 String system_Windows_Forms_dll = "System.Windows.Forms.dll";
                 String csharpLanguageDll = "Microsoft.CSharp.dll";
@@ -92,7 +92,7 @@ namespace Subassembly
                 // in place.
                 if (File.Exists(proxyDllFile))
                     File.Delete(proxyDllFile);
-                CompileCodes(strLanguage, assembliesReferenced, proxyDllFile);
+                CompileCodes(proxySourceCode, assembliesReferenced, proxyDllFile);
             }
 
             //Initialize methods
