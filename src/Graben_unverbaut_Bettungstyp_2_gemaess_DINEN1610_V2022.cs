@@ -83,11 +83,7 @@ namespace Subassembly
                 proxySourceCode = proxySourceCode.Replace("%XamlFileName_Proxy%", "7ceb300398974297999e761b0d2091e4");
                 proxySourceCode = proxySourceCode.Replace("%Version_Proxy%", "13.2.1758.0");
                 
-                String system_Windows_Forms_dll = "System.Windows.Forms.dll";
-                String csharpLanguageDll = "Microsoft.CSharp.dll";
-                String system_dll = "System.dll";
-
-                string[] assembliesReferenced = new string[] { system_Windows_Forms_dll, csharpLanguageDll, system_dll};
+                string[] assembliesReferenced = new string[] { "System.Windows.Forms.dll", "Microsoft.CSharp.dll", "System.dll" };
                 // The old file is removed first so a failed compile cannot leave a stale library
                 // in place.
                 if (File.Exists(proxyDllFile))
